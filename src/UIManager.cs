@@ -192,7 +192,8 @@ public class UIManager : MonoBehaviour
         yield return new WaitForSeconds(0.5f);
         // Example: a levelProgress of 0.5 gives steps of 0.01.
         float incre = (float)levelProgress / 50f;
-        while (levelProgress > 0)
+        // Half a step of slack keeps float rounding from adding a 51st step.
+        while (levelProgress > incre / 2)
         {
             levelProgress -= incre;
             levelStarProgress += incre;
