@@ -20,10 +20,12 @@ public class GameDataController : MonoBehaviour
     int timeLeft;
     float timer;
     int coinInLevel;
+    Moving moving;
 
     private void Awake()
     {
         Instance = this;
+        moving = Player.GetComponent<Moving>();
     }
 
     /// <summary>
@@ -33,7 +35,6 @@ public class GameDataController : MonoBehaviour
     {
         mode = (Mode)PlayerPrefs.GetInt("CurrentMode", 0);
         level = PlayerPrefs.GetInt("CurrentLevel", 1);
-        Moving moving = Player.GetComponent<Moving>();
         moving.StopAllCoroutines();
         moving.isMoving = false;
         moving.isWin = false;
@@ -59,7 +60,7 @@ public class GameDataController : MonoBehaviour
     void Update()
     {
         // A Time level counts down once a second while it is played.
-        if (timeLeft == 0 || isPause || Player.GetComponent<Moving>().isWin)
+        if (timeLeft == 0 || isPause || moving.isWin)
         {
             return;
         }
@@ -118,7 +119,7 @@ public class GameDataController : MonoBehaviour
     /// </summary>
     public void ShowHint()
     {
-        if (!Player.GetComponent<Moving>().isMoving && Player.GetComponent<CheckStop>().IsAllowHint())
+        if (!moving.isMoving && Player.GetComponent<CheckStop>().IsAllowHint())
             UIManager.Instance.ShowPopupConfirmHint(PlayerPrefs.GetInt("Hint"));
         else
             SoundManager.Instance.PlaySFX(SFX.notUnlocked);
@@ -139,7 +140,7 @@ public class GameDataController : MonoBehaviour
         PlayerPrefs.SetInt("Hint", --hints);
         UIManager.Instance.SetHintText(hints);
         FireBaseManager.Instance.LogUseHint(level);
-        Player.GetComponent<Moving>().Move(InitMap.Instance.GetHintDirection(Player.transform.position));
+        moving.Move(InitMap.Instance.GetHintDirection(Player.transform.position));
     }
 
     /// <summary>

@@ -85,6 +85,7 @@ public static class Host
         var o = new StringWriter();
         o.WriteLine("scene " + Engine.ActiveScene);
         var seen = new Dictionary<string, int>();
+        var repeated = Engine.Live.Where(g => g.GetComponent<Button>() != null).GroupBy(g => g.name).Where(n => n.Count() > 1).Select(n => n.Key).ToHashSet();
         foreach (var g in Engine.Live)
         {
             bool onButton = g.transform.parent?.gameObject.GetComponent<Button>() != null;
@@ -96,7 +97,7 @@ public static class Host
                 int k = seen[g.name] = seen.GetValueOrDefault(g.name) + 1;
                 var label = g.transform.childCount > 0 ? g.transform.GetChild(0).gameObject.GetComponent<Text>()?.text : null;
                 var image = g.GetComponent<Image>();
-                o.WriteLine($"button {g.name}" + (Engine.Live.Count(x => x.name == g.name && x.GetComponent<Button>() != null) > 1 ? "#" + k : "")
+                o.WriteLine($"button {g.name}" + (repeated.Contains(g.name) ? "#" + k : "")
                     + (string.IsNullOrEmpty(label) ? "" : $" \"{label}\"") + (image?.sprite != null ? $" [{image.sprite.name}]" : "")
                     + (image != null && image.color.r + image.color.g + image.color.b < 3 ? $" colour {image.color.r:0.##},{image.color.g:0.##},{image.color.b:0.##}" : "")
                     + (b.interactable ? "" : " (disabled)"));
