@@ -11,7 +11,10 @@ public class Loadmap
     /// </summary>
     public Level GetLevel(Mode mode, int n)
     {
-        List<string> lines = new List<string>(Resources.Load<TextAsset>("Levels/" + mode + "/" + n).text.Split('\n'));
+        TextAsset file = Resources.Load<TextAsset>("Levels/" + mode + "/" + n);
+        // Only maps 1-3 of each mode ship; later levels replay them as placeholders.
+        if (file == null) file = Resources.Load<TextAsset>("Levels/" + mode + "/" + ((n - 1) % 3 + 1));
+        List<string> lines = new List<string>(file.text.Split('\n'));
         lines = lines.ConvertAll(l => l.TrimEnd('\r')).FindAll(l => l.Length > 0);
         Level level = new Level();
         if (lines[0].StartsWith("time "))

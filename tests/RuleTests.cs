@@ -73,6 +73,7 @@ public class RuleTests : GameTest
         Assert.True(level.IsWall(0, 3));
         Assert.Equal('>', Loadmap.Instance.GetLevel(Mode.Trap, 1).cells[5, 0]);
         Assert.True(Loadmap.Instance.GetLevel(Mode.Trap, 1).IsWall(5, 0));
+        Assert.Equal(Loadmap.Instance.GetLevel(Mode.Classic, 1).cells, Loadmap.Instance.GetLevel(Mode.Classic, 4).cells);
     }
 
     [Fact]
