@@ -82,6 +82,7 @@ public class GameDataController : MonoBehaviour
     {
         coinInLevel += coin;
         UIManager.Instance.AddCoinAnim(coin);
+        UIManager.Instance.IconCoinAnim();
     }
 
     /// <summary>

@@ -246,6 +246,7 @@ public class JobTests : GameTest
         StartLevel("Classic", 2, "Classic - 2=1");
         Do("swipe right", "wait 0.5", "swipe up", "wait 0.2");
         Assert.Contains("text GameCoins: 20", Show());
+        Assert.Contains("Active", UIManager.Instance.iconCoin.GetComponent<Animator>().triggers);
         Do("wait 0.5");
         Assert.Contains("text GameCoins: 210", Show());
         Assert.Equal(210, PlayerPrefs.GetInt("Coin"));
