@@ -35,7 +35,7 @@ public class InitMap : MonoBehaviour
             Destroy(mapHolder.GetChild(i).gameObject);
         }
         level = Loadmap.Instance.GetLevel(mode, n);
-        cellSize = new Vector2(5.4f / level.getCol(), 7.0f / level.getRow());
+        cellSize = LevelGenerator.CellSize(level);
         Vector2[,] cellCentres = LevelGenerator.CellCentres(level);
         LevelGenerator.GenerateWall(level, mapHolder, wallPrefab);
         for (int i = 0; i < level.getRow(); i++)

@@ -6,18 +6,25 @@ using UnityEngine;
 public static class LevelGenerator
 {
     /// <summary>
+    /// Width and height of one cell.
+    /// </summary>
+    public static Vector2 CellSize(Level level)
+    {
+        return new Vector2(5.4f / level.getCol(), 7.0f / level.getRow());
+    }
+
+    /// <summary>
     /// Centre of cell [row, col]; row 0, column 0 sits half a cell in from the origin.
     /// </summary>
     public static Vector2[,] CellCentres(Level level)
     {
-        float width = 5.4f / level.getCol();
-        float height = 7.0f / level.getRow();
+        Vector2 size = CellSize(level);
         Vector2[,] centres = new Vector2[level.getRow(), level.getCol()];
         for (int i = 0; i < level.getRow(); i++)
         {
             for (int j = 0; j < level.getCol(); j++)
             {
-                centres[i, j] = new Vector2(width / 2 + j * width, height / 2 + i * height);
+                centres[i, j] = new Vector2(size.x / 2 + j * size.x, size.y / 2 + i * size.y);
             }
         }
         return centres;
@@ -29,6 +36,7 @@ public static class LevelGenerator
     public static void GenerateWall(Level level, Transform holder, GameObject wallPrefab)
     {
         Vector2[,] centres = CellCentres(level);
+        Vector2 size = CellSize(level);
         for (int i = 0; i < level.getRow(); i++)
         {
             for (int j = 0; j < level.getCol(); j++)
@@ -37,7 +45,7 @@ public static class LevelGenerator
                 {
                     GameObject wall = Object.Instantiate(wallPrefab, holder);
                     wall.transform.position = centres[i, j];
-                    wall.transform.localScale = new Vector3(5.4f / level.getCol(), 7.0f / level.getRow(), 1);
+                    wall.transform.localScale = new Vector3(size.x, size.y, 1);
                 }
             }
         }
