@@ -74,7 +74,8 @@ public class AdReward : MonoBehaviour
     {
         current = System.DateTime.Now;
         var result = next.Subtract(current);
-        // Under one second left, the chest unlocks; the text below is still rebuilt once more.
+        // Under one second left, the chest unlocks; the text below is still rebuilt once more,
+        // unless the time has already passed, which leaves it empty.
         if (result.TotalSeconds < 1)
         {
             isCounting = false;
@@ -82,6 +83,7 @@ public class AdReward : MonoBehaviour
             ani.SetTrigger("Ready");
         }
         timerText.text = string.Empty;
+        if (result.TotalSeconds < 0) return;
         // Pads each part to two digits, so 1h 5m 9s shows as "01:05:09". Only the Hours component
         // is used, not TotalHours.
         if (result.Hours <= 9)
