@@ -45,7 +45,7 @@ public class LevelSelectionMenu : MonoBehaviour
             modeText[i].gameObject.active = false;
         }
         // Assumes modeText has one entry per Mode value in the same order.
-        modeText[((int)mode)].gameObject.active = true;
+        modeText[(int)mode].gameObject.active = true;
     }
 
     void Make(Mode mode)
@@ -101,16 +101,16 @@ public class LevelSelectionMenu : MonoBehaviour
     {
         // Width over height, so portrait screens give values below 1; a 1080x1920 screen gives
         // 0.5625 and 120-pixel cells.
-        float temp = (float)Screen.width / (float)Screen.height;
-        if (temp < 0.55f)
+        float aspect = (float)Screen.width / Screen.height;
+        if (aspect < 0.55f)
         {
             layoutSize.cellSize = new Vector2(100, 100);
         }
-        else if (temp < 0.57f)
+        else if (aspect < 0.57f)
         {
             layoutSize.cellSize = new Vector2(120, 120);
         }
-        else if (temp < 0.63)
+        else if (aspect < 0.63)
         {
             layoutSize.cellSize = new Vector2(130, 130);
         }

@@ -53,9 +53,9 @@ public class ModeSelectionMenu : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
         for (int i = 0; i < count; i++)
         {
-            int progress = (int)(((float)(i + 1) / (float)totalLevel) * 100f);
+            int progress = (int)((float)(i + 1) / totalLevel * 100f);
             progressText.text = progress + "%";
-            progressImage.fillAmount = (float)(i + 1) / (float)totalLevel;
+            progressImage.fillAmount = (float)(i + 1) / totalLevel;
             yield return null;
         }
     }

@@ -48,11 +48,11 @@ public class Tutorial : MonoBehaviour
 		LevelGenerator.GenerateWall(level, mapHolder, wallPrefab);
 		// Indexes [6,1] and [2,2] assume the level has at least 7 rows and 3 columns, or this
 		// throws IndexOutOfRange.
-		player.transform.position = (Vector3)charPoss[6, 1];
-		target.transform.position = (Vector3)charPoss[2, 2];
+		player.transform.position = charPoss[6, 1];
+		target.transform.position = charPoss[2, 2];
 		// Trail anchor starts at the player's cell so the first segment grows from the start
 		// position.
-		posLine = (Vector3)charPoss[6, 1];
+		posLine = charPoss[6, 1];
 	}
 
 	private void CreateLayout()
@@ -195,8 +195,8 @@ public class Tutorial : MonoBehaviour
 	{
 		lineRenderer = new GameObject("Line").AddComponent<LineRenderer>();
 		lineRenderer.transform.SetParent(gameObject.transform);
-		lineRenderer.GetComponent<LineRenderer>().sortingLayerName = "Default";
-		lineRenderer.GetComponent<LineRenderer>().sortingOrder = 3;
+		lineRenderer.sortingLayerName = "Default";
+		lineRenderer.sortingOrder = 3;
 		lineRenderer.material = mat;
 		lineRenderer.SetVertexCount(vertexCount);
 		lineRenderer.SetWidth(0.15f, 0.15f);

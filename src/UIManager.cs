@@ -76,7 +76,7 @@ public class UIManager : MonoBehaviour
 
     public void SetModeColor(Color c)
     {
-        levelModeText.GetComponent<Text>().color = (c);
+        levelModeText.color = c;
     }
 
     public void SetHintText(int hints)
@@ -161,7 +161,7 @@ public class UIManager : MonoBehaviour
         if (!isLevelPassed)
         {
             // Share of a star this level earns; a levelStarExp of 0 gives infinity or NaN.
-            float progress = (float)levelExp / (float)levelStarExp;
+            float progress = levelExp / levelStarExp;
             StartCoroutine(UpdateProgress(levelStar, levelStarProgress, progress));
 
         }else{
@@ -174,7 +174,7 @@ public class UIManager : MonoBehaviour
     {
         isX2Reward = true;
         x2Reward.gameObject.SetActive(false);
-        float progress = (float)levelExp / (float)levelStarExp;
+        float progress = levelExp / levelStarExp;
         StartCoroutine(UpdateProgress(levelStar, levelStarProgress, progress));
     }
 
@@ -191,7 +191,7 @@ public class UIManager : MonoBehaviour
     {
         yield return new WaitForSeconds(0.5f);
         // Example: a levelProgress of 0.5 gives steps of 0.01.
-        float incre = (float)levelProgress / 50f;
+        float incre = levelProgress / 50f;
         // Half a step of slack keeps float rounding from adding a 51st step.
         while (levelProgress > incre / 2)
         {
