@@ -32,9 +32,9 @@ public class DailyReward : MonoBehaviour
         Invoke("ShowCancelButton", 3.2f);
         Invoke("ActiveParticeOpenGif", 1.4f);
         // Coins are credited at once, before the reveal finishes; a missing key starts from 200.
-        int Coin = PlayerPrefs.GetInt("Coin", 200);
-        Coin += dayCoins[day - 1];
-        PlayerPrefs.SetInt("Coin", Coin);
+        int coin = PlayerPrefs.GetInt("Coin", 200);
+        coin += dayCoins[day - 1];
+        PlayerPrefs.SetInt("Coin", coin);
     }
 
     void ShowCancelButton()

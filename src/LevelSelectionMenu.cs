@@ -51,8 +51,7 @@ public class LevelSelectionMenu : MonoBehaviour
     void Make(Mode mode)
     {
         // Scrolls the list back to the top each time a mode is shown.
-        Vector3 v = new Vector3(0, 0, 0);
-        levelHolder.localPosition = v;
+        levelHolder.localPosition = Vector3.zero;
         listBtn[0].Clear();
         // Level 1 is always unlocked; only its passed flag is read, from a key such as "<mode> -
         // 1Passed".
@@ -80,9 +79,7 @@ public class LevelSelectionMenu : MonoBehaviour
 
     LevelButton GetButton()
     {
-        LevelButton levelButton = null;
-        GameObject obj = Instantiate(levelBtnPrefab, levelHolder);
-        levelButton = obj.GetComponent<LevelButton>();
+        LevelButton levelButton = Instantiate(levelBtnPrefab, levelHolder).GetComponent<LevelButton>();
         levelButton.Clear();
 
         return levelButton;

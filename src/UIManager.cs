@@ -394,9 +394,8 @@ public class UIManager : MonoBehaviour
 
     void StartAnim(){
         hintAnim.SetActive(true);
-        Color c = hintAnim.GetComponent<Image>().color;
-        // This overwrites the colour just read, giving solid orange-yellow at full alpha.
-        c = new Color(1f, 0.8f, 0f);
+        // Solid orange-yellow at full alpha.
+        Color c = new Color(1f, 0.8f, 0f);
         c.a = 1f;
         hintAnim.GetComponent<Image>().color = c;
         hintAnim.transform.position = InitMap.Instance.player.transform.position + new Vector3(0, 0.5f, 0);
