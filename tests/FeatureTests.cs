@@ -4,8 +4,8 @@ using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
 
-/// <summary>One test a job of the game, as a user runs it from the start.</summary>
-public class JobTests : GameTest
+/// <summary>One test a feature of the game, as a user runs it from the start.</summary>
+public class FeatureTests : GameTest
 {
     [Fact]
     public void FirstLaunchGoesToTheTutorialAndLaterOnesHome()
